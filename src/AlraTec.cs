@@ -41,16 +41,16 @@ public class AlraTec : MonoBehaviour {
 			try {
 				AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
 				AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"); 
-				string ss = jo.Call<string>("getPackageName");
+				string packageName = jo.Call<string>("getPackageName");
 				
-				String[] ps = ss.Split('.');
-				int numOfParts = ps.Length;
+				String[] parts = packageName.Split('.');
+				int numOfParts = parts.Length;
 				string packageLocation = string.Empty;
 				// Drops the last package segment, so "com.example.game" gives "com.example." and
 				// the class "com.example.cases.Event". A name without dots gives just
 				// "cases.Event".
 				for (int i=0; i<numOfParts-1; i++) {
-					packageLocation += ps[i] + ".";
+					packageLocation += parts[i] + ".";
 				}
 
 				Debug.Log("Event Class: "+packageLocation+"cases.Event");
