@@ -177,12 +177,8 @@ public class AlraTec : MonoBehaviour {
 	void HandleApplicationInactiveEvent() {
 		Debug.Log ("HandleApplicationInactiveEvent");
 		try {
-			try {
-				eventClass.CallStatic("applicationInactive");
+			eventClass.CallStatic("applicationInactive");
 
-			} catch (Exception e) {
-				Debug.LogException(e);
-			}
 		} catch (Exception e) {
 			Debug.LogException(e);
 		}
