@@ -186,7 +186,6 @@ public class AlraTec : MonoBehaviour {
 	
 	public void HandleOrientationChangeEvent() {
 		Debug.Log ("HandleOrientationChangeEvent");
-		string current = Screen.orientation.ToString();
 	}
 	
 	
